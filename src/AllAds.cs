@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using Heyzap;
-using UnityEngine.SocialPlatforms;
 
 public class AllAds : MonoBehaviour
 {

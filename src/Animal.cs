@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SceneManagement;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine.UI;
 
 public class Animal : MonoBehaviour {

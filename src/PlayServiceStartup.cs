@@ -28,7 +28,7 @@ public class PlayServiceStartup : MonoBehaviour {
 	void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
 		if(result.IsSuccess) {
 			Debug.Log("Connected!");
-			Application.LoadLevel(0);
+			Application.LoadLevel(1);
 		} else {
 			Debug.Log("Cnnection failed with code: " + result.code);
 		}

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class ScrollItem : MonoBehaviour {
     public Text indexText;
-    public DynamicScrollView dynamicScrollView;
+    public DynamicHorizontalSlider dynamicScrollView;
 	void OnEnable()
 	{
 		indexText.text = transform.name;

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the engine over, with a PlayerPrefs folder of its own, and joins the scripts through the
+// example's scenes, as the program does.
+public abstract class GameTest : IDisposable
+{
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", prefs);
+        UnityHost.Reset();
+        AllAds.isLoaded = false;
+        NotificationManager.isLoaded = false;
+        GamePlayController.isOver = false;
+        Scenes.Register();
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+        if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
+    }
+
+    protected static void Open(int scene)
+    {
+        UnityHost.LoadScene(scene);
+        UnityHost.Run(0.5f);
+    }
+
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    // The popup that the scripts opened last under the menu's GameController.
+    protected static PopUp LastPopUp()
+    {
+        var gc = Find<GameController>().transform;
+        for (int i = gc.childCount - 1; i >= 0; i--)
+            if (gc.GetChild(i).GetComponent<PopUp>() is PopUp p) return p;
+        return null;
+    }
+}
