@@ -25,6 +25,11 @@ public class PlayServiceStartup : MonoBehaviour {
 	
 	
 	
+	// The start-up scene is gone once the menu loads; a later sign-in elsewhere must not load the menu again.
+	void OnDestroy () {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+	}
+	
 	void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
 		if(result.IsSuccess) {
 			Debug.Log("Connected!");

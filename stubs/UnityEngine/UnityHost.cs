@@ -68,6 +68,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frame++;
+            DestroyDue();
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
@@ -88,11 +89,7 @@ namespace UnityEngine
                 invokes.Remove(i);
                 if (i.owner != null) Call(i.owner, i.method);
             }
-            foreach (var d in destroys.Where(d => d.due <= Time.time).ToList())
-            {
-                destroys.Remove(d);
-                DestroyNow(d.obj);
-            }
+            DestroyDue();
             foreach (var op in loads.ToList())
             {
                 op.progress = Math.Min(1f, op.progress + 0.25f);
@@ -183,6 +180,17 @@ namespace UnityEngine
             {
                 b.onEnabled = false;
                 Call(b, "OnDisable");
+            }
+        }
+
+        // Destroy without a delay takes effect after the current frame's scripts, and before the next frame's
+        // Start, so an object destroyed in its Awake never starts.
+        static void DestroyDue()
+        {
+            foreach (var d in destroys.Where(d => d.due <= Time.time).ToList())
+            {
+                destroys.Remove(d);
+                DestroyNow(d.obj);
             }
         }
 
