@@ -77,6 +77,11 @@ public class GameAchievementComponents : MonoBehaviour
 
         isKilled = false;
 
+        // An entry starts as NotDone, so a met goal can be promoted to Done and claimed.
+        if (!PlayerPrefs.HasKey(gameObject.name))
+        {
+            PlayerPrefs.SetString(gameObject.name, "NotDone");
+        }
         
             // kill_type picks the counter. Any other value leaves the bar and status text
             // untouched.
@@ -142,8 +147,7 @@ public class GameAchievementComponents : MonoBehaviour
             if (GameConstants.getGameDeer() >= totalKill && !isKilled)
             {
 
-                // Only NotDone is promoted. An unset key stays empty, so the button text reads
-                // Claim! while ActionBtn still refuses to pay.
+                // Only NotDone is promoted; Start seeds it for a new entry.
                 if (PlayerPrefs.GetString(gameObject.name).Equals("NotDone"))
                 {
                     //if not done set to Done
@@ -367,8 +371,7 @@ public class GameAchievementComponents : MonoBehaviour
     }
 
     /// <summary>
-    /// Claim button handler. Only "Done" pays out. Any other stored value, including an empty one
-    /// when no state was ever written, does nothing here.
+    /// Claim button handler. Only "Done" pays out; NotDone and Claimed get their popups.
     /// </summary>
     public void ActionBtn()
     {

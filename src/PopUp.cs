@@ -213,33 +213,33 @@ public class PopUp : MonoBehaviour {
 			// short, nothing is bought but the dialog still closes.
 			if(PlayerPrefs.GetInt("total_cash")>=500)
 			{				
-				PlayerPrefs.SetInt("HealthPack",PlayerPrefs.GetInt("HealthPack")+1);
+				PlayerPrefs.SetInt("Healthpack",PlayerPrefs.GetInt("Healthpack")+1);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-500);
 				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateHp(1);
 			}
-			Debug.Log("HealthPack  ="+ PlayerPrefs.GetInt("HealthPack"));
+			Debug.Log("HealthPack  ="+ PlayerPrefs.GetInt("Healthpack"));
 			closePopUp();
 		}
 		else if(action.Equals("hp2"))
 		{
 			if(PlayerPrefs.GetInt("total_cash")>=1500)
 			{				
-				PlayerPrefs.SetInt("HealthPack",PlayerPrefs.GetInt("HealthPack")+3);
+				PlayerPrefs.SetInt("Healthpack",PlayerPrefs.GetInt("Healthpack")+3);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-1500);
 				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateHp(3);
 			}
-			Debug.Log("HealthPack  ="+ PlayerPrefs.GetInt("HealthPack"));
+			Debug.Log("HealthPack  ="+ PlayerPrefs.GetInt("Healthpack"));
 			closePopUp();
 		}
 		else if(action.Equals("hp3"))
 		{
 			if(PlayerPrefs.GetInt("total_cash")>=2500)
 			{				
-				PlayerPrefs.SetInt("HealthPack",PlayerPrefs.GetInt("HealthPack")+5);
+				PlayerPrefs.SetInt("Healthpack",PlayerPrefs.GetInt("Healthpack")+5);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-2500);
 				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateHp(5);
 			}
-			Debug.Log("HealthPack  ="+ PlayerPrefs.GetInt("HealthPack"));
+			Debug.Log("HealthPack  ="+ PlayerPrefs.GetInt("Healthpack"));
 			closePopUp();
 		}
 		else if(action.Equals("Ar1"))
