@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", prefs);
+        // The more-games download goes to a closed port here, and fails at once.
+        Environment.SetEnvironmentVariable("WWW_ORIGIN", "http://127.0.0.1:1");
         UnityHost.Reset();
         AllAds.isLoaded = false;
         NotificationManager.isLoaded = false;
@@ -32,6 +34,10 @@ public abstract class GameTest : IDisposable
         UnityHost.LoadScene(scene);
         UnityHost.Run(0.5f);
     }
+
+    protected static string Title(PopUp p) => p == null ? null : p.title.text;
+
+    protected static bool Logged(string line) => UnityHost.Log.Contains(line);
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
