@@ -26,6 +26,8 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+        Environment.SetEnvironmentVariable("WWW_ORIGIN", null);
+        Environment.SetEnvironmentVariable("NOTIFICATION_LAUNCH_ID", null);
         if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
     }
 
