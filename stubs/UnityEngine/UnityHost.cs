@@ -282,7 +282,7 @@ namespace UnityEngine
                     return copy;
             }
             var type = v.GetType();
-            if (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type))
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
             {
                 var copy = Activator.CreateInstance(type, true);
                 CopyFields(v, copy, map);
