@@ -37,9 +37,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
-            new Sprite { texture = texture, name = texture?.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite { name = texture.name };
     }
 
     public class AudioClip : Object { }
@@ -88,10 +86,7 @@ namespace UnityEngine
         public Material[] materials = new Material[0];
     }
 
-    public class Light : MonoBehaviour
-    {
-        public Color color = Color.white;
-    }
+    public class Light : MonoBehaviour { }
 
     public class NavMeshPath { }
 
@@ -203,10 +198,7 @@ namespace UnityEngine.UI
         public float fillAmount { get => _fillAmount; set => _fillAmount = Mathf.Clamp(value, 0, 1); }
     }
 
-    public class RawImage : Graphic
-    {
-        public Texture texture;
-    }
+    public class RawImage : Graphic { }
 
     public class Selectable : MonoBehaviour
     {

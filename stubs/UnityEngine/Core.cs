@@ -14,7 +14,7 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum KeyCode { None, Escape, Alpha1, Alpha2, Space, Return }
+    public enum KeyCode { None, Escape, Alpha1, Alpha2 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }

@@ -16,7 +16,6 @@ namespace UnityEngine
             t = Mathf.Clamp(t, 0, 1);
             return a + (b - a) * t;
         }
-        public override string ToString() => $"({x:F1}, {y:F1})";
     }
 
     public struct Vector3

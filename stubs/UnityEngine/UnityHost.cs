@@ -343,7 +343,6 @@ namespace UnityEngine
         object wait;
         int startedFrame;
         float until;
-        internal bool done;
 
         internal bool Ready(int frame)
         {
@@ -353,7 +352,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return Time.time >= until;
                 case AsyncOperation op: return op.isDone;
                 case WWW www: return www.Wait();
-                case Coroutine inner: return inner.done;
                 default: return true;
             }
         }
@@ -371,7 +369,6 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + " (coroutine of " + owner.GetType().Name + ")"); }
-            done = true;
             UnityHost.Finished(this);
         }
     }
