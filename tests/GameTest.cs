@@ -37,6 +37,8 @@ public abstract class GameTest : IDisposable
         UnityHost.Run(0.5f);
     }
 
+    protected static float Alpha(string menu) => GameObject.Find(menu).GetComponent<CanvasGroup>().alpha;
+
     protected static string Title(PopUp p) => p == null ? null : p.title.text;
 
     protected static bool Logged(string line) => UnityHost.Log.Contains(line);

@@ -16,7 +16,7 @@ public class LevelTests : GameTest
         Assert.Equal("2 KM", seasons.visibilityText.text);
         Assert.Equal("SnowBackground", seasons.LevelImage.sprite.name);
         Assert.Equal("Snow", PlayerPrefs.GetString("GPSeason"));
-        Assert.Equal(1f, GameObject.Find("LevelSelection").GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(1f, Alpha("LevelSelection"));
         var header = Find<UIManager>();
         Assert.Equal(new[] { "Snow", "Sniper", "3" }, new[] { header.seasonText.text, header.seriesText.text, header.levelText.text });
         Assert.Equal("locked", PlayerPrefs.GetString("autumn"));
@@ -91,7 +91,7 @@ public class LevelTests : GameTest
         Assert.Equal("GameUp Menu", up.name);
         Assert.Equal(new[] { "200", "3", "50", "120" }, new[] { up.LevelRewardCash.text, up.LevelRewardGold.text, up.BonusRewardCash.text, up.ScoreTxt.text });
         Assert.False(up.CollectButtton.activeSelf);
-        Assert.Equal(1f, GameObject.Find("LevelSelection").GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(1f, Alpha("LevelSelection"));
         UnityHost.Run(3);
         Assert.Equal("30/100", up.XPNeededTxt.text);
         Assert.Equal(0.3f, up.xpBar.fillAmount, 3);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    static float Alpha(string menu) => GameObject.Find(menu).GetComponent<CanvasGroup>().alpha;
-
     [Theory]
     [InlineData(null)]
     [InlineData("hunter@example.com")]

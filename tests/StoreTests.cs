@@ -139,7 +139,7 @@ public class StoreTests : GameTest
         Assert.Equal("NotDone", PlayerPrefs.GetString("Login"));
         Pop("HK MP5");
         Assert.Equal("HK MP5", Find<GunStore>().CurrentGunName.text);
-        Assert.Equal(1f, GameObject.Find("GunStore").GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(1f, Alpha("GunStore"));
         Pop("purchaseSeasonSnow");
         Assert.Equal("Not Enough Gold", Title(LastPopUp()));
         Assert.Equal("locked", PlayerPrefs.GetString("snow"));

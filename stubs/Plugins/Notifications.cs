@@ -28,6 +28,8 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
     public readonly List<AndroidNotificationBuilder> scheduled = new List<AndroidNotificationBuilder>();
     public event Action<int> OnNotificationIdLoaded;
 
+    static int LaunchId => int.TryParse(Environment.GetEnvironmentVariable("NOTIFICATION_LAUNCH_ID"), out int id) ? id : 0;
+
     public void ScheduleLocalNotification(AndroidNotificationBuilder builder)
     {
         scheduled.RemoveAll(n => n.id == builder.id);
@@ -37,15 +39,13 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 
     public void LocadAppLaunchNotificationId()
     {
-        int.TryParse(Environment.GetEnvironmentVariable("NOTIFICATION_LAUNCH_ID"), out int id);
-        OnNotificationIdLoaded?.Invoke(launchCleared ? 0 : id);
+        OnNotificationIdLoaded?.Invoke(launchCleared ? 0 : LaunchId);
     }
 
     public void CancelLocalNotification(int id, bool clearFromDevice)
     {
         scheduled.RemoveAll(n => n.id == id);
-        int.TryParse(Environment.GetEnvironmentVariable("NOTIFICATION_LAUNCH_ID"), out int launch);
-        if (id == launch) launchCleared = true;
+        if (id == LaunchId) launchCleared = true;
     }
 
     public void CancelAllLocalNotifications()

@@ -73,9 +73,13 @@ namespace UnityEngine
             Directory.CreateDirectory(Path.GetDirectoryName(File));
             System.IO.File.WriteAllText(File, JsonSerializer.Serialize(store));
         }
+        static void Remove(string key)
+        {
+            Data.Ints.Remove(key); Data.Floats.Remove(key); Data.Strings.Remove(key);
+        }
         static void Set<T>(Dictionary<string, T> into, string key, T value)
         {
-            DeleteKey(key);
+            Remove(key);
             into[key] = value;
             Save();
         }
@@ -89,7 +93,7 @@ namespace UnityEngine
         public static bool HasKey(string key) => Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
         public static void DeleteKey(string key)
         {
-            Data.Ints.Remove(key); Data.Floats.Remove(key); Data.Strings.Remove(key);
+            Remove(key);
             Save();
         }
         public static void DeleteAll()

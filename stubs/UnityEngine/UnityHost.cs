@@ -103,11 +103,7 @@ namespace UnityEngine
         // Clears the whole engine state: scenes stay registered. For hosts that start over in one process.
         public static void Reset()
         {
-            foreach (var g in roots.SelectMany(r => r.Descendants(false)).ToList())
-            {
-                g.destroyed = true;
-                foreach (var c in g.components) c.destroyed = true;
-            }
+            MarkDestroyed(roots.SelectMany(r => r.Descendants(false)).ToList());
             roots.Clear(); destroys.Clear(); invokes.Clear(); coroutines.Clear(); loads.Clear(); Log.Clear();
             pendingScene = null; QuitRequested = false; LoadedScene = -1;
             Time.time = Time.timeSinceLevelLoad = 0; Time.timeScale = 1;
@@ -213,10 +209,15 @@ namespace UnityEngine
             foreach (var b in all.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToList()) Call(b, "OnDestroy");
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             roots.Remove(go);
-            foreach (var g in all)
+            MarkDestroyed(all);
+        }
+
+        static void MarkDestroyed(List<GameObject> objects)
+        {
+            foreach (var g in objects)
             {
                 g.destroyed = true;
-                foreach (var comp in g.components) comp.destroyed = true;
+                foreach (var c in g.components) c.destroyed = true;
             }
         }
 
@@ -300,15 +301,17 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
 
-        static MethodInfo Method(Type t, string name)
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+        // Looked up once per type and name: Update is called this way for every script, every frame.
+        static MethodInfo Method(Type type, string name)
         {
-            for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+            if (methods.TryGetValue((type, name), out var found)) return found;
+            MethodInfo m = null;
+            for (var t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
-                if (m != null) return m;
-            }
-            return null;
+            return methods[(type, name)] = m;
         }
 
         // Calls a script's message method as Unity does: any visibility; an exception is logged and the frame goes on.
