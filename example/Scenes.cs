@@ -398,6 +398,7 @@ public static class Scenes
         play.UserName = Txt("UserName", screen.transform);
         play.UserImage = Add<RawImage>("UserImage", screen.transform);
         play.ConnectionObj = Btn("Connect", screen.transform).gameObject;
+        play.ConnectionObj.GetComponentInChildren<Text>().text = "Connect";
         play.ConnectedObj = Obj("Connected", screen.transform);
         play.ConnectedObj.SetActive(false);
     }

@@ -25,9 +25,7 @@ public class DynamicHorizontalSlider : MonoBehaviour
         // Each child past the first adds 200, e.g. 5 children add 800.
         float scrollContentHeight = (scrollContent.transform.childCount - 1) * 200;
         Debug.Log("scrollContentHeight = " + scrollContentHeight);
-        // This adds to the current width rather than replacing it, so each call widens the content
-        // further.
-        scrollContent.sizeDelta = new Vector2(scrollContent.sizeDelta.x + scrollContentHeight, scrollContent.sizeDelta.y);
+        scrollContent.sizeDelta = new Vector2(scrollContentHeight, scrollContent.sizeDelta.y);
     }
     void InitializeList()
     {

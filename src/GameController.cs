@@ -185,13 +185,14 @@ public class GameController : MonoBehaviour {
 
                 currentXp = PlayerPrefs.GetInt("curr_xp");
 
-                setHeaderUI("xp", 0);
                 setHeaderUI("lvl", 1);
 
                 // Resources.Load returns null if the asset is missing, so txt.text would then
                 // throw.
                 TextAsset txt = Resources.Load("CustomData/PlayerLevels") as TextAsset;
                 readingXmlData(txt.text);
+
+                setHeaderUI("xp", 0);
 
                 nextTargetXp = xpNeeded;
                 xpText.text = currentXp.ToString() + "/" + nextTargetXp.ToString();

@@ -89,7 +89,11 @@ public class PlayServiceExample : AndroidNativeExampleBase{
 	}
 
     public void OnPlayerDisconnected() {
+		ConnectionObj.SetActive (true);
+		ConnectedObj.SetActive (false);
 
+		UserName.text = "Player Disconnected";
+		UserImage.material.mainTexture = defaulttexture;
     }
 
 

@@ -248,8 +248,8 @@ public class PopUp : MonoBehaviour {
 			if(PlayerPrefs.GetInt("total_cash")>=500)
 			{				
 				PlayerPrefs.SetInt("Armor",PlayerPrefs.GetInt("Armor")+1);
-				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateArm(1);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-500);
+				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateArm(1);
 			}
 			Debug.Log("Armor  ="+ PlayerPrefs.GetInt("Armor"));
 			closePopUp();
@@ -259,8 +259,8 @@ public class PopUp : MonoBehaviour {
 			if(PlayerPrefs.GetInt("total_cash")>=1000)
 			{				
 				PlayerPrefs.SetInt("Armor",PlayerPrefs.GetInt("Armor")+3);
-				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateArm(3);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-1000);
+				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateArm(3);
 			}
 			Debug.Log("Armor  ="+ PlayerPrefs.GetInt("Armor"));
 			closePopUp();
@@ -270,8 +270,8 @@ public class PopUp : MonoBehaviour {
 			if(PlayerPrefs.GetInt("total_cash")>=2000)
 			{				
 				PlayerPrefs.SetInt("Armor",PlayerPrefs.GetInt("Armor")+5);
-				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateArm(5);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-2000);
+				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateArm(5);
 			}
 			Debug.Log("Armor  ="+ PlayerPrefs.GetInt("Armor"));
 			closePopUp();
@@ -281,8 +281,8 @@ public class PopUp : MonoBehaviour {
 			if(PlayerPrefs.GetInt("total_cash")>=500)
 			{				
 				PlayerPrefs.SetInt("Missile",PlayerPrefs.GetInt("Missile")+1);
-				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateMissile(1);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-500);
+				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateMissile(1);
 			}
 			Debug.Log("Missile  ="+ PlayerPrefs.GetInt("Missile"));
 			closePopUp();
@@ -292,8 +292,8 @@ public class PopUp : MonoBehaviour {
 			if(PlayerPrefs.GetInt("total_cash")>=1000)
 			{				
 				PlayerPrefs.SetInt("Missile",PlayerPrefs.GetInt("Missile")+3);
-				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateMissile(3);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-1000);
+				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateMissile(3);
 			}
 			Debug.Log("Missile  ="+ PlayerPrefs.GetInt("Missile"));
 			closePopUp();
@@ -303,8 +303,8 @@ public class PopUp : MonoBehaviour {
 			if(PlayerPrefs.GetInt("total_cash")>=2000)
 			{				
 				PlayerPrefs.SetInt("Missile",PlayerPrefs.GetInt("Missile")+5);
-				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateMissile(5);
 				PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")-2000);
+				GameObject.FindObjectOfType<GameController>().GetComponent<GameController>().UpdateMissile(5);
 			}
 			Debug.Log("Missile  ="+ PlayerPrefs.GetInt("Missile"));
 			closePopUp();

@@ -110,6 +110,8 @@ public class MenuTests : GameTest
         Assert.Equal("2", gc.lvlTxt.text);
         Assert.Equal("20/200", gc.xpText.text);
         Assert.Equal(0.1f, gc.xpBar.fillAmount, 3);
+        gc.UpdateXP(380);
+        Assert.Equal(new[] { "3", "200/350" }, new[] { gc.lvlTxt.text, gc.xpText.text });
         gc.Hunt();
         Assert.Equal("Killed : 1", gc.callback.text);
         Assert.Equal(1, PlayerPrefs.GetInt("hunt"));
@@ -196,7 +198,7 @@ public class MenuTests : GameTest
         float width = content.sizeDelta.x;
         content.GetChild(1).GetComponent<ScrollItem>().OnRemoveMe();
         Assert.Equal(2, content.childCount);
-        Assert.Equal(width + 200, content.sizeDelta.x);
+        Assert.Equal(width - 200, content.sizeDelta.x);
     }
 
     [Fact]

@@ -94,11 +94,12 @@ public class ServiceTests : GameTest
         Assert.Equal(Environment.UserName, screen.UserName.text);
         screen.ConncetButtonPress();
         Assert.False(screen.getStatus());
+        Assert.True(screen.ConnectionObj.activeSelf && !screen.ConnectedObj.activeSelf);
         Assert.True(Logged("Play Games: score 70 submitted to leaderboard_leaderborad"));
         screen.ConncetButtonPress();
         UnityHost.Run(0.5f);
         Assert.Equal(Scenes.PlayGames, UnityHost.LoadedScene);
-        Assert.True(screen.getStatus());
+        Assert.True(screen.getStatus() && screen.ConnectedObj.activeSelf);
         screen.showLeaderBoardsUI();
         Assert.True(Logged("Leaderboard leaderboard_leaderborad: " + Environment.UserName + " 70"));
     }

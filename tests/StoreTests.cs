@@ -107,6 +107,7 @@ public class StoreTests : GameTest
         LastPopUp().PopUpAction();
         Assert.Equal(3, PlayerPrefs.GetInt("Armor"));
         Assert.Equal(0, PlayerPrefs.GetInt("total_cash"));
+        Assert.Equal("0", gc.cashTxt.text);
         Assert.Equal("3", gc.PowerUpText.text);
         Assert.Equal(1, PlayerPrefs.GetInt("Healthpack"));
     }
