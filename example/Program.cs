@@ -76,7 +76,8 @@ public static class Program
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
 
-    // Type.Method args calls the method on the scene's active Type, as a button's click does; Type.field value sets a field.
+    // Type.Method args calls the method on the scene's active Type, as a button's click does; Type.field value sets a
+    // field, and Type.field alone prints it.
     static void Member(string command, string rest)
     {
         int dot = command.LastIndexOf('.');
@@ -92,7 +93,8 @@ public static class Program
         object target = isStatic ? null : Top(type) ?? throw new ArgumentException("no active " + typeName + " in the scene");
         if (field != null)
         {
-            field.SetValue(target, Parse(rest, field.FieldType));
+            if (rest == "") Console.WriteLine(Convert.ToString(field.GetValue(target), inv));
+            else field.SetValue(target, Parse(rest, field.FieldType));
             return;
         }
         var method = methods.FirstOrDefault(m => m.GetParameters().Length == (rest == "" ? 0 : 1)) ?? methods[0];
@@ -115,14 +117,25 @@ public static class Program
         for (int i = 0; i < t.childCount; i++) foreach (var c in Active(t.GetChild(i))) yield return c;
     }
 
+    // An array takes a comma-separated list.
     static object Parse(string text, Type type) =>
         type == typeof(string) ? text
         : type.IsEnum ? Enum.Parse(type, text, true)
+        : type.IsArray ? Items(text.Split(','), type.GetElementType())
         : Convert.ChangeType(text, type, inv);
 
-    // Prints each active object that shows something, by path; a CanvasGroup at alpha 0 hides its branch.
+    static Array Items(string[] texts, Type type)
+    {
+        var items = Array.CreateInstance(type, texts.Length);
+        for (int i = 0; i < texts.Length; i++) items.SetValue(Parse(texts[i].Trim(), type), i);
+        return items;
+    }
+
+    // Prints the skybox and each active object that shows something, by path; a CanvasGroup at alpha 0 hides its
+    // branch.
     static void Show()
     {
+        if (RenderSettings.skybox != null) Console.WriteLine("Skybox: " + RenderSettings.skybox.name);
         foreach (var root in UnityHost.Roots) Show(root.transform, root.name);
     }
 
@@ -139,6 +152,9 @@ public static class Program
         if (t.GetComponent<Selectable>() is Selectable s && !s.interactable) shows.Add("(disabled)");
         if (t.GetComponent<Toggle>() is Toggle toggle) shows.Add(toggle.isOn ? "on" : "off");
         if (t.GetComponent<Slider>() is Slider slider) shows.Add("value " + slider.value.ToString("0.00", inv));
+        if (t.GetComponent<MouseLooking>() != null) shows.Add("rotation " + t.localRotation.eulerAngles);
+        if (t.GetComponent<Rigidbody>() is Rigidbody body && body.velocity.magnitude > 0) shows.Add("velocity " + body.velocity);
+        if (t.GetComponent<ParticleSystem>() is ParticleSystem particles && particles.isPlaying) shows.Add("particles playing");
         if (shows.Count > 0) Console.WriteLine(path + ": " + string.Join(" ", shows));
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), path + "/" + t.GetChild(i).name);
     }

@@ -125,6 +125,7 @@ public static class Scenes
         var clicks = Sounding<ButtonClickActions>(Obj("ButtonClickActions", canvas));
         clicks.ClickSound = Clip("click");
         clicks.MusicSource = Add<AudioSource>("Music", clicks.transform);
+        clicks.MusicSource.clip = Clip("music");
         var settings = M("Settings").transform;
         clicks.Sounds = Add<Toggle>("SoundToggle", settings);
         clicks.Musics = Add<Toggle>("MusicToggle", settings);
@@ -368,9 +369,10 @@ public static class Scenes
         scenery.autumn_dusk = new Material { name = "AutumnDuskSky" };
         scenery.directionalLightObj = Add<Light>("DirectionalLight", scenery.transform);
 
-        var pause = Sounding<PauseMenu>(Obj("PauseMenu"));
+        var pause = Sounding<PauseMenu>(UnityHost.Prefab("PauseMenu"));
         pause.click = Clip("click");
         pause.SensitivitySlider = Add<Slider>("Sensitivity", pause.transform);
+        controller.pauseMenu = pause.gameObject;
     }
 
     static void MakeAnimal(string name, Animal.Animals type, Vector3 position)

@@ -10,6 +10,9 @@ public class GamePlayController : MonoBehaviour
     // Static so the menu's result screen can clear it; GameUp sets it back to false on Collect or Continue.
     public static bool isOver;
 
+    // The pause menu prefab, opened on pause; each of its buttons destroys it.
+    public GameObject pauseMenu;
+
     bool isPaused;
 
     public bool getPauseStatus()
@@ -21,6 +24,10 @@ public class GamePlayController : MonoBehaviour
     {
         isPaused = pause;
         Time.timeScale = pause ? 0 : 1;
+        if (pause)
+        {
+            Instantiate(pauseMenu);
+        }
     }
 
     public void pauseButtonsAction(string action)

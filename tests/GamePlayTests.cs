@@ -32,23 +32,25 @@ public class GamePlayTests : GameTest
     {
         OpenGamePlay();
         var game = Find<GamePlayController>();
+        Assert.Null(Find<PauseMenu>());
         game.setPauseStatus(true);
         Assert.Equal(0f, Time.timeScale);
         Find<PauseMenu>().setValue(0.8f);
         Assert.Equal(0.8f, Find<MouseLooking>().sensitivityY);
-        Assert.Equal(0.8f, PlayerPrefs.GetFloat("sens"));
         Find<PauseMenu>().ClickButton("resume");
         UnityHost.Frame();
         Assert.False(game.getPauseStatus());
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Find<PauseMenu>());
 
-        Open(Scenes.GamePlay);
+        game.setPauseStatus(true);
         Find<PauseMenu>().ClickButton("replay");
-        var before = Find<GamePlayController>();
-        UnityHost.Frame();
-        Assert.NotSame(before, Find<GamePlayController>());
+        UnityHost.Run(0.5f);
+        Assert.NotSame(game, Find<GamePlayController>());
         Assert.Equal(Scenes.GamePlay, UnityHost.LoadedScene);
+        Assert.Equal(0.8f, Find<MouseLooking>().sensitivityX);
+        Find<GamePlayController>().setPauseStatus(true);
+        Assert.Equal(0.8f, Find<PauseMenu>().SensitivitySlider.value);
         Find<PauseMenu>().ClickButton("main");
         UnityHost.Frame();
         Assert.Equal(Scenes.Menu, UnityHost.LoadedScene);

@@ -79,15 +79,16 @@ public class MenuTests : GameTest
         var clicks = Find<ButtonClickActions>();
         Assert.True(clicks.Musics.isOn && clicks.MusicSource.isPlaying);
         clicks.click();
-        Assert.Equal(clicks.ClickSound, clicks.GetComponent<AudioSource>().lastOneShot);
+        Assert.True(Logged("Sound: ButtonClickActions plays click"));
         clicks.setSound(false);
         clicks.setMusic(false);
         Assert.Equal("False", PlayerPrefs.GetString("Sounds"));
         Assert.False(clicks.Musics.isOn || clicks.MusicSource.isPlaying);
         Open(Scenes.Menu);
         clicks = Find<ButtonClickActions>();
+        UnityHost.Log.Clear();
         clicks.click();
-        Assert.Null(clicks.GetComponent<AudioSource>().lastOneShot);
+        Assert.False(Logged("Sound: ButtonClickActions plays click"));
         Assert.False(clicks.Sounds.isOn);
     }
 

@@ -46,10 +46,14 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play()
+        {
+            isPlaying = true;
+            Plays(clip);
+        }
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
+        public void PlayOneShot(AudioClip clip) => Plays(clip);
+        void Plays(AudioClip sound) => Debug.Log("Sound: " + gameObject.name + " plays " + sound?.name);
     }
 
     public class ParticleSystem : MonoBehaviour

@@ -51,6 +51,12 @@ namespace UnityEngine
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
             a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
             a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+        // In degrees from 0 to 360, as Unity gives them: a turn about z, then x, then y.
+        public Vector3 eulerAngles => new Vector3(
+            Degrees(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+            Degrees(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+            Degrees(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+        static float Degrees(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
         public override string ToString() => $"({x:F3}, {y:F3}, {z:F3}, {w:F3})";
     }
 

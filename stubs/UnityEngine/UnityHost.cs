@@ -130,6 +130,7 @@ namespace UnityEngine
             foreach (var root in roots.ToList()) if (!root.keep) DestroyNow(root);
             LoadedScene = index;
             Time.timeSinceLevelLoad = 0;
+            RenderSettings.skybox = null;
             foreach (var op in loads.Where(o => o.scene == index).ToList()) { op.progress = 1; op.isDone = true; loads.Remove(op); }
             building = true;
             madeWhileBuilding.Clear();
