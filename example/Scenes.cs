@@ -56,7 +56,7 @@ public static class Scenes
         var p = Sounding<PopUp>(go);
         p.title = Txt("Title", go.transform);
         p.msg = Txt("Message", go.transform);
-        p.buttonText = Txt("Text", Btn("Button", go.transform).transform);
+        p.buttonText = Btn("Button", go.transform).GetComponentInChildren<Text>();
         p.clicked = Clip("click");
         p.popupSound = Clip("popup");
         return go;
@@ -102,7 +102,7 @@ public static class Scenes
         gc.scoreTxt = Txt("Score", header);
         gc.PowerUpText = Txt("PowerUps", header);
         gc.callback = Txt("Callback", header);
-        gc.backBtnTxt = Txt("Text", Btn("BackButton", header).transform);
+        gc.backBtnTxt = Btn("BackButton", header).GetComponentInChildren<Text>();
         gc.CashEffect = Add<ParticleSystem>("CashEffect", gcObj.transform);
         gc.GoldEffect = Add<ParticleSystem>("GoldEffect", gcObj.transform);
         gc.Claim = Obj("Claim", gcObj.transform);
