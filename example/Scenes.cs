@@ -390,7 +390,7 @@ public static class Scenes
         foreach (var clip in new[] { "walk", "run", "idle", "graze", "attack" }) anim.AddClip(new AnimationClip(), clip);
         animal.Mats = new[] { new Material { name = "Coat1" }, new Material { name = "Coat2" } };
         animal.Skin = Add<SkinnedMeshRenderer>("Body", go.transform);
-        animal.Skin.materials = new[] { animal.Mats[0] };
+        animal.Skin.materials = new[] { new Material { name = "Coat" } };
     }
 
     static void BuildPlayGames()

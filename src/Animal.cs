@@ -45,6 +45,7 @@ public class Animal : MonoBehaviour {
 		if(TypeOfAnimal.Equals(Animals.Deer)){
 			Material[] currMats = Skin.materials;
 			currMats[0]= Mats[Random.Range(0,Mats.Length)];
+			Skin.materials = currMats;
 		}
 		StartCoroutine(move());
 	}

@@ -19,6 +19,7 @@ public class DynamicHorizontalSlider : MonoBehaviour
         {
             Destroy(scrollContent.transform.GetChild(i).gameObject);
         }
+        scrollContent.transform.DetachChildren();
     }
     public void SetContentHeight()
     {

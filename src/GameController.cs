@@ -489,7 +489,7 @@ public class GameController : MonoBehaviour {
                     }
                     else
                     {
-                        GameObject clicked = Instantiate(popup);
+                        GameObject clicked = GameObject.Find("Exit");
                         clicked.name = "Exit";
                         clicked.GetComponent<RectTransform>().SetParent(this.transform, false);
                         clicked.GetComponent<PopUp>().setPopUp("Exit", "Do you want to exit?", "Yes", "quit");
@@ -592,12 +592,12 @@ public class GameController : MonoBehaviour {
     {
         isCounter = true;
 
-        // The animation starts from the stored total, and the new amount is kept in cashValue
+        // The animation starts from the stored total, and the new amount is added to cashValue
         // until Update writes it.
         cashCurrent = PlayerPrefs.GetInt("total_cash");
-        cashTarget = PlayerPrefs.GetInt("total_cash") + inc;
+        cashValue += inc;
+        cashTarget = PlayerPrefs.GetInt("total_cash") + cashValue;
         isCashUpdated = true;
-        cashValue = inc;
         CashEffect.Play();
     }
 
@@ -606,8 +606,8 @@ public class GameController : MonoBehaviour {
         isCounter = true;
 
         goldCurrent = PlayerPrefs.GetInt("total_gold");
-        goldTarget = PlayerPrefs.GetInt("total_gold") + inc;
-        goldValue = inc;
+        goldValue += inc;
+        goldTarget = PlayerPrefs.GetInt("total_gold") + goldValue;
         isGoldUpdated = true;
         GoldEffect.Play();
     }

@@ -50,11 +50,11 @@ public class GameUp : MonoBehaviour {
             BonusRewardCash.text = PlayerPrefs.GetInt("LevelBonus").ToString();
             ScoreTxt.text = PlayerPrefs.GetInt("PlayerGameScore").ToString();
             // The level number is read from a key built as GPSeason + GPSeries + "_Level".
-            googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Game Completed  " + PlayerPrefs.GetString("GPSeries") + " Level " + PlayerPrefs.GetInt(PlayerPrefs.GetString("GPSeason") + PlayerPrefs.GetString("GPSeries") + "_Level").ToString()).SetEventAction("Completed"));
+            if (googleAnalytics != null) { googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Game Completed  " + PlayerPrefs.GetString("GPSeries") + " Level " + PlayerPrefs.GetInt(PlayerPrefs.GetString("GPSeason") + PlayerPrefs.GetString("GPSeries") + "_Level").ToString()).SetEventAction("Completed")); }
             GameC.UpdateXP(PlayerPrefs.GetInt("XpReward"));
             GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore"));
             // Starts the XP bar animation in Update; Collect stays hidden until xpBoost reaches
-            // targetXp.
+            // targetXp or the level target.
             isBoost = true;
             targetXp = PlayerPrefs.GetInt("XpReward");
             XPNeededTxt.text = PlayerPrefs.GetInt("XpReward").ToString() + "/" + GameC.nextTargetXp.ToString();
@@ -63,7 +63,7 @@ public class GameUp : MonoBehaviour {
             BonusRewardCash.text = PlayerPrefs.GetInt("LevelBonus").ToString();
             ScoreTxt.text = PlayerPrefs.GetInt("PlayerGameScore").ToString();
             CollectButtton.SetActive(true);
-            googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Game Over  " + PlayerPrefs.GetString("GPSeries") + " Level " + PlayerPrefs.GetInt(PlayerPrefs.GetString("GPSeason") + PlayerPrefs.GetString("GPSeries") + "_Level").ToString()).SetEventAction("Failed"));
+            if (googleAnalytics != null) { googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("Game Over  " + PlayerPrefs.GetString("GPSeries") + " Level " + PlayerPrefs.GetInt(PlayerPrefs.GetString("GPSeason") + PlayerPrefs.GetString("GPSeries") + "_Level").ToString()).SetEventAction("Failed")); }
         }
         // Counts every end screen, win or loss; reset shows the review popup once the count is
         // above 2, then sets it back to 0.
@@ -87,12 +87,13 @@ public class GameUp : MonoBehaviour {
                 XPReward.text = "LvL " + GameC.currentLvl.ToString();
                 XPNeededTxt.text = xpBoost.ToString() + "/" + GameC.nextTargetXp.ToString();
                 // Filling to nextTargetXp stops the count at the level boundary even if targetXp
-                // is larger, and Collect then stays hidden.
+                // is larger, and Collect then appears.
                 if (xpBoost >= GameC.nextTargetXp) {
                     xpBar.fillAmount = 1;
                     isBoost = false;
                     LvLParticles.Play(true);
                     XPReward.text = "LvL " + GameC.currentLvl.ToString();
+                    CollectButtton.SetActive(true);
                 }
                 else {
                     LvLParticles.Stop(true);

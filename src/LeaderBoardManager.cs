@@ -20,8 +20,8 @@ public class LeaderBoardManager : MonoBehaviour {
     public GameController GC;
 	
 	/// <summary>
-	/// Handlers are added here and removed only in OnDestroy, so each disable and enable cycle adds
-	/// them once more.
+	/// Handlers are added here and removed in OnDisable, so they are held once, and only while the
+	/// panel is enabled.
 	/// </summary>
 	void OnEnable() {
 		GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
@@ -41,7 +41,7 @@ public class LeaderBoardManager : MonoBehaviour {
 		}
 	}
 	
-	void OnDestroy() {
+	void OnDisable() {
 		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
 		GooglePlayConnection.ActionPlayerDisconnected -= OnPlayerDisconnected;
 		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
@@ -56,6 +56,7 @@ public class LeaderBoardManager : MonoBehaviour {
 
 	void OnPlayerDisconnected() {
 		UserName.text = "Player Disconnected";
+		UserIcon.overrideSprite = null;
 		UserIcon.material.mainTexture = defaultTexture;
 		actionType = "connect";
 		Debug.Log ("Connection Failed");

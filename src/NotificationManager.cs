@@ -33,17 +33,17 @@ public class NotificationManager : MonoBehaviour
 
 	void Awake(){
 		// The static flag keeps the first instance alive across scene loads, and any later copy is
-		// destroyed.
+		// destroyed. The first instance handles the notification that launched the app.
 		if (!isLoaded) {
 
 			DontDestroyOnLoad (this.gameObject);
 			isLoaded = true;
+				AndroidNotificationManager.instance.OnNotificationIdLoaded +=  OnNotificationIdLoaded;
+				AndroidNotificationManager.instance.LocadAppLaunchNotificationId();
 						
 				} else {
 			Destroy(this.gameObject);
 				
-				AndroidNotificationManager.instance.OnNotificationIdLoaded +=  OnNotificationIdLoaded;
-				AndroidNotificationManager.instance.LocadAppLaunchNotificationId();
 
 			}
 	}

@@ -26,7 +26,7 @@ public class PlayServiceStartup : MonoBehaviour {
 	
 	
 	// The start-up scene is gone once the menu loads; a later sign-in elsewhere must not load the menu again.
-	void OnDestroy () {
+	void OnDisable () {
 		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 	}
 	

@@ -128,7 +128,8 @@ public class PlayerDamageController : MonoBehaviour
     }
     public void CheckMissile()
     {
-        // The button state is recomputed every frame from the stored missile count.
-        MissileButton.interactable = (PlayerPrefs.GetInt("Missile") > 0 ? true : false);
+        // The button state is recomputed every frame from the stored missile count, and stays off
+        // while a strike is on its way.
+        MissileButton.interactable = (PlayerPrefs.GetInt("Missile") > 0 && !IsInvoking("EnemyDeath") ? true : false);
     }
 }

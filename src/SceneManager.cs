@@ -78,6 +78,7 @@ public class SceneManager : MonoBehaviour {
 	void changeSeason(int indexer)
 	{
 		mySeason = season [indexer];
+		index = indexer;
 
 		if (mySeason.Equals ("spring")) {
 			

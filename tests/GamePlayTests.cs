@@ -100,6 +100,8 @@ public class GamePlayTests : GameTest
         UnityHost.Run(7);
         Assert.True(Vector3.Distance(new Vector3(20, 0, 20), deer.transform.position) > 0.5f);
         Assert.Contains(deer.GetComponent<Animation>().playing, new[] { "walk", "idle", "graze" });
+        var animal = deer.GetComponent<Animal>();
+        Assert.Contains(animal.Skin.materials[0], animal.Mats);
 
         Animal.Alert = true;
         UnityHost.Run(1);
@@ -146,17 +148,18 @@ public class GamePlayTests : GameTest
     [Fact]
     public void MissileStrikeKillsTheEnemiesAndBlastsAtTheFiringPosition()
     {
-        PlayerPrefs.SetInt("Missile", 1);
+        PlayerPrefs.SetInt("Missile", 2);
         OpenGamePlay();
         var damage = Find<PlayerDamageController>();
-        Assert.Equal("1", damage.Missile.text);
+        Assert.Equal("2", damage.Missile.text);
         Assert.Equal(GameObject.Find("Enemy").GetComponent<Enemy_Controller>(), Find<EnemyBodyCollision>().EC);
         Find<FPSInputControllerMobile>().tempo = 1;
         damage.MissileShoot();
         UnityHost.Frame();
-        Assert.Equal("0", damage.Missile.text);
+        Assert.Equal("1", damage.Missile.text);
         Assert.False(damage.MissileButton.interactable);
         UnityHost.Run(3.1f);
+        Assert.True(damage.MissileButton.interactable);
         Assert.Null(GameObject.Find("Enemy"));
         var blast = GameObject.Find("Blast(Clone)");
         Assert.Equal(damage.BlastPos[1].position, blast.transform.position);
@@ -172,7 +175,7 @@ public class GamePlayTests : GameTest
         var scenery = Find<SceneManager>();
         Assert.Equal(new[] { false, false, true }, Array.ConvertAll(scenery.SeasonsObject, o => o.activeSelf));
         Assert.Equal("AutumnDuskSky", RenderSettings.skybox.name);
-        foreach (var (key, sky) in new[] { (KeyCode.Alpha2, "SpringDuskSky"), (KeyCode.Alpha2, "SnowSky"), (KeyCode.Alpha1, "SpringDuskSky"), (KeyCode.Alpha1, "SpringSky"), (KeyCode.Alpha1, "SpringSky") })
+        foreach (var (key, sky) in new[] { (KeyCode.Alpha2, "AutumnDuskSky"), (KeyCode.Alpha1, "AutumnSky"), (KeyCode.Alpha1, "SnowDuskSky"), (KeyCode.Alpha1, "SnowSky"), (KeyCode.Alpha1, "SpringDuskSky"), (KeyCode.Alpha1, "SpringSky"), (KeyCode.Alpha1, "SpringSky") })
         {
             UnityHost.PressKey(key);
             UnityHost.Frame();

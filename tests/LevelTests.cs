@@ -108,6 +108,13 @@ public class LevelTests : GameTest
         Assert.False(PlayerPrefs.HasKey("GameStatus") || PlayerPrefs.HasKey("CashReward"));
         Assert.Null(Find<GameUp>());
         Assert.Equal("Do you like the game?", Title(LastPopUp()));
+
+        PlayerPrefs.SetString("GameStatus", "GameUp");
+        PlayerPrefs.SetInt("XpReward", 250);
+        Open(Scenes.Menu);
+        UnityHost.Run(8);
+        Assert.Equal("200/200", Find<GameUp>().XPNeededTxt.text);
+        Assert.True(Find<GameUp>().CollectButtton.activeSelf);
     }
 
     [Fact]

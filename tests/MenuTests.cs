@@ -60,6 +60,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void ButtonsAndTheResultPanelWorkWithoutAnAnalyticsObject()
+    {
+        PlayerPrefs.SetString("GameStatus", "GameOver");
+        UnityHost.LoadScene(Scenes.Menu);
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("GoogleAnalytics"));
+        UnityHost.Run(0.5f);
+        Assert.True(Find<GameUp>().CollectButtton.activeSelf);
+        var clicks = Find<ButtonClickActions>();
+        clicks.actionOfButton("play_to_levels");
+        Assert.Equal(1f, Alpha("SeasonSelection"));
+        clicks.actionOfButton("GunStore");
+        Assert.Equal(1f, Alpha("GunStore"));
+        clicks.actionOfButton("back_to_main");
+        Assert.Equal(1f, Alpha("MainMenu"));
+    }
+
+    [Fact]
     public void EscapeOpensOneExitPopupAtATime()
     {
         Open(Scenes.Menu);
@@ -107,6 +124,12 @@ public class MenuTests : GameTest
         gc.UpdateGold(5);
         UnityHost.Run(1);
         Assert.Equal("25", gc.goldTxt.text);
+        gc.UpdateCash(10);
+        gc.UpdateCash(20);
+        gc.UpdateGold(1);
+        gc.UpdateGold(2);
+        UnityHost.Run(1);
+        Assert.Equal(new[] { 555, 28 }, new[] { PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetInt("total_gold") });
         gc.UpdateXP(120);
         Assert.Equal("2", gc.lvlTxt.text);
         Assert.Equal("20/200", gc.xpText.text);
@@ -200,6 +223,11 @@ public class MenuTests : GameTest
         content.GetChild(1).GetComponent<ScrollItem>().OnRemoveMe();
         Assert.Equal(2, content.childCount);
         Assert.Equal(width - 200, content.sizeDelta.x);
+        slider.gameObject.SetActive(false);
+        slider.gameObject.SetActive(true);
+        UnityHost.Frame();
+        Assert.Equal(3, content.childCount);
+        Assert.Equal(width, content.sizeDelta.x);
     }
 
     [Fact]

@@ -85,8 +85,11 @@ public class ServiceTests : GameTest
     public void PlayGamesScreenConnectsDisconnectsSubmitsAndShows()
     {
         PlayerPrefs.SetInt("player_score", 70);
-        Open(Scenes.StartUp);
-        UnityHost.Run(1);
+        UnityHost.LoadScene(Scenes.StartUp);
+        var startUp = GameObject.Find("PlayServiceStartup");
+        startUp.SetActive(false);
+        startUp.SetActive(true);
+        UnityHost.Run(1.5f);
         Find<ButtonClickActions>().actionOfButton("leaderboard");
         UnityHost.Run(0.5f);
         var screen = Find<PlayServiceExample>();
@@ -143,7 +146,6 @@ public class ServiceTests : GameTest
     public void LaunchingNotificationGivesItsDailyBonusOnce()
     {
         Environment.SetEnvironmentVariable("NOTIFICATION_LAUNCH_ID", "3");
-        Open(Scenes.Menu);
         Open(Scenes.Menu);
         var bonus = LastPopUp();
         Assert.Equal("Daily Bonus", Title(bonus));

@@ -87,7 +87,9 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : MonoBehaviour
     {
-        public Material[] materials = new Material[0];
+        Material[] shared = new Material[0];
+        // As in Unity, the getter hands out a copy: a change counts only once the array is assigned back.
+        public Material[] materials { get => (Material[])shared.Clone(); set => shared = (Material[])value.Clone(); }
     }
 
     public class Light : MonoBehaviour { }

@@ -148,6 +148,7 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
             if (wasInScene == go.inScene) UnityHost.ActiveChanged(go, was);
         }
+        public void DetachChildren() { foreach (var child in children.ToList()) child.SetParent(null, true); }
     }
 
     public class Behaviour : Component { }
@@ -159,5 +160,6 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
         public Coroutine StartCoroutine(IEnumerator routine) => UnityHost.StartCoroutine(this, routine);
         public void Invoke(string methodName, float time) => UnityHost.Invoke(this, methodName, time);
+        public bool IsInvoking(string methodName) => UnityHost.IsInvoking(this, methodName);
     }
 }
